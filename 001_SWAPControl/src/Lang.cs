@@ -51,7 +51,7 @@ Relative);
             }
             catch
             {
-                Lang_Str_Obj = Application.LoadComponent(new Uri(@"/SWAP_Control;component/eng.xaml", System.UriKind.
+                Lang_Str_Obj = Application.LoadComponent(new Uri(@"/SWAP_Control;component/Lang/eng.xaml", System.UriKind.
 Relative)) as ResourceDictionary;
             }
 
