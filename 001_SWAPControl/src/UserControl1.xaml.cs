@@ -461,6 +461,9 @@ namespace SWAP_Control
                             Alert_dlg = new Window1(W4);
                             Alert_dlg.Owner = parentWindow;
                             Alert_dlg.ShowDialog();
+
+                            button1.Content = But_Str_Stop;
+                            Kill_Service(true);     //修復服務
                         }
                         else
                         {
@@ -469,9 +472,6 @@ namespace SWAP_Control
                             Alert_dlg.Owner = parentWindow;
                             Alert_dlg.ShowDialog();
                         }
-
-                        button1.Content = But_Str_Stop;
-                        Kill_Service(true);     //修復服務
                         
                     }
 
