@@ -64,7 +64,9 @@ Relative)) as ResourceDictionary;
             {
                 RegistryKey RegKey = RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, RegistryView.Registry32);
                 RegKey = RegKey.OpenSubKey(@"SOFTWARE\NORRANO\AppCenter");
-		        return (string)RegKey.GetValue("Lang", "eng");
+		        string Lang_Name = (string)RegKey.GetValue("Lang", "eng");
+                RegKey.Close();
+                return Lang_Name;
             } 
             catch (Exception) 
             {

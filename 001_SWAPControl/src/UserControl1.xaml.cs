@@ -216,6 +216,7 @@ namespace SWAP_Control
                 RegKey = RegKey.OpenSubKey(@"SOFTWARE\NORRANO\AppCenter");
                 int Col_Value = (int)RegKey.GetValue("Color", 0);
                 int BG_Value = (int)RegKey.GetValue("BG", 0);
+                RegKey.Close();
 
                 if (BG_Value == 0)
                 {
@@ -310,15 +311,20 @@ namespace SWAP_Control
                     {
                         pro.Kill();
                     }
+                    pro.Dispose();
                 }
             }
         
             if (Run)
             {
                 ProcessStartInfo Minimize_Sta = Get_Run_Service_Path();
-                Process Mini_app = new Process();
-                Mini_app.StartInfo = Minimize_Sta;
-                Mini_app.Start();
+                if (Minimize_Sta != null)
+                {
+                    Process Mini_app = new Process();
+                    Mini_app.StartInfo = Minimize_Sta;
+                    Mini_app.Start();
+                    Mini_app.Dispose();
+                }
             }   
  
         }
@@ -369,6 +375,7 @@ namespace SWAP_Control
                         KeyAppiID.SetValue(Key_name, Def_Port_value);
                         Ret_val = Def_Port_value;
                     }
+                    KeyAppiID.Close();
                 }
             }
             catch (Exception e)
@@ -389,11 +396,12 @@ namespace SWAP_Control
                 if (KeyAppiID != null)
                 {
                     KeyAppiID.SetValue(Key_name, Def_Port_value);
+                    KeyAppiID.Close();
                 }
             }
             catch (Exception e)
             {
-
+                throw;
             }
         }
 
@@ -429,7 +437,7 @@ namespace SWAP_Control
                     Alert_dlg.ShowDialog();
                     SSID.Text = VAP_Obj.SSID;
 
-                    }else if (!Regex.IsMatch(SSID.Text, P2P_Iface))
+                    }else if (Regex.IsMatch(SSID.Text, P2P_Iface))
                     {
                     parentWindow = Window.GetWindow(this);
                     Alert_dlg = new Window1("Please change your SSID Name!");
@@ -479,6 +487,9 @@ namespace SWAP_Control
             }
             catch (Exception exe)
             {
+                Alert_dlg = new Window1(exe.Message);
+                Alert_dlg.Owner = Window.GetWindow(this);
+                Alert_dlg.ShowDialog();
             }
 
         }

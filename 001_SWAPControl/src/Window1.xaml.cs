@@ -26,6 +26,7 @@ namespace SWAP_Control
                 RegKey = RegKey.OpenSubKey(@"SOFTWARE\NORRANO\AppCenter");
                 int Col_Value = (int)RegKey.GetValue("Color", 0);
                 int BG_Value = (int)RegKey.GetValue("BG", 0);
+                RegKey.Close();
 
                 if (BG_Value == 0)
                 {
