@@ -1,11 +1,7 @@
 using System;
 using System.Windows;
-using System.Windows.Controls;
-using System.Net.Sockets;
-using VAP;
 
 using Microsoft.Win32;
-using System.Windows.Markup;
 using System.Globalization;
 
 
@@ -27,8 +23,7 @@ namespace SWAP_Control
             }
             catch
             {
-                UI_Str_Obj = Application.LoadComponent(new Uri(@"/SWAP_Control;component/UIStyle.xaml", System.UriKind.
-Relative)) as ResourceDictionary;
+                UI_Str_Obj = Application.LoadComponent(new Uri(@"/SWAP_Control;component/UIStyle.xaml", System.UriKind.Relative)) as ResourceDictionary;
             }
 
             return UI_Str_Obj;
@@ -42,8 +37,7 @@ Relative)) as ResourceDictionary;
             string Lang_File = @"/SWAP_Control;component/Lang/";
             Lang_File += Get_lang_File_name_by_reg();
             Lang_File += ".xaml";
-            Lang_Str_uri = new Uri(Lang_File, System.UriKind.
-Relative);
+            Lang_Str_uri = new Uri(Lang_File, System.UriKind.Relative);
 
             try
             {
@@ -51,8 +45,7 @@ Relative);
             }
             catch
             {
-                Lang_Str_Obj = Application.LoadComponent(new Uri(@"/SWAP_Control;component/Lang/eng.xaml", System.UriKind.
-Relative)) as ResourceDictionary;
+                Lang_Str_Obj = Application.LoadComponent(new Uri(@"/SWAP_Control;component/Lang/eng.xaml", System.UriKind.Relative)) as ResourceDictionary;
             }
 
             return Lang_Str_Obj;

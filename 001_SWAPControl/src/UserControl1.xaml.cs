@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
 using System.Windows.Media;
 using Microsoft.Win32;
 using System.Threading;
 using System.Diagnostics;
-
-using System.Windows.Markup;
 
 namespace SWAP_Control
 {
@@ -183,7 +180,7 @@ namespace SWAP_Control
                 }
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 this.IsEnabled = false;
                 IsSupport = false;
@@ -249,7 +246,7 @@ namespace SWAP_Control
                         break;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 SolidColorBrush Text_Color = this.Resources["ComboBoxItemHighlightBrush0"] as SolidColorBrush;
                 Col_Sel.Foreground = Text_Color;
@@ -378,7 +375,7 @@ namespace SWAP_Control
                     KeyAppiID.Close();
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
 
             }
@@ -388,20 +385,13 @@ namespace SWAP_Control
 
         private void Set_Reg_int(string Reg_Key_name, string Key_name, int Def_Port_value)
         {
-            try
-            {
-                RegistryKey RegKey = RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, RegistryView.Registry32);
-                RegistryKey KeyAppiID = RegKey.CreateSubKey(Reg_Key_name, RegistryKeyPermissionCheck.ReadWriteSubTree);
+            RegistryKey RegKey = RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, RegistryView.Registry32);
+            RegistryKey KeyAppiID = RegKey.CreateSubKey(Reg_Key_name, RegistryKeyPermissionCheck.ReadWriteSubTree);
 
-                if (KeyAppiID != null)
-                {
-                    KeyAppiID.SetValue(Key_name, Def_Port_value);
-                    KeyAppiID.Close();
-                }
-            }
-            catch (Exception e)
+            if (KeyAppiID != null)
             {
-                throw;
+                KeyAppiID.SetValue(Key_name, Def_Port_value);
+                KeyAppiID.Close();
             }
         }
 

@@ -59,7 +59,7 @@ namespace SWAP_Control
                         break;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 SolidColorBrush Text_Color = this.Resources["ComboBoxItemHighlightBrush0"] as SolidColorBrush;
                 Col_Sel.Foreground = Text_Color;
