@@ -87,7 +87,7 @@ namespace SWAP_Control
            
             try
             {
-                string reg_Path = "";
+                string Lang_Name = "";
                 label1.Text = this.FindResource("L1") as string;
                 label2.Text = this.FindResource("L2") as string;
                 label3.Text = this.FindResource("L3") as string;
@@ -102,8 +102,8 @@ namespace SWAP_Control
                 W4 = this.FindResource("W4") as string;
                 W5 = this.FindResource("W5") as string;
 
-                reg_Path = Lang.Get_lang_File_name_by_reg();
-                if ((reg_Path.IndexOf("ara")!=-1)||(reg_Path.IndexOf("per")!=-1))
+                Lang_Name = Lang.Get_lang_File_name_by_reg();
+                if ((Lang_Name.IndexOf("ara")!=-1)||(Lang_Name.IndexOf("per")!=-1))
                 {
                     hotcontrol.FlowDirection = FlowDirection.RightToLeft;   
                 }
@@ -314,13 +314,13 @@ namespace SWAP_Control
         
             if (Run)
             {
-                ProcessStartInfo Minimize_Sta = Get_Run_Service_Path();
-                if (Minimize_Sta != null)
+                ProcessStartInfo Service_Info = Get_Run_Service_Path();
+                if (Service_Info != null)
                 {
-                    Process Mini_app = new Process();
-                    Mini_app.StartInfo = Minimize_Sta;
-                    Mini_app.Start();
-                    Mini_app.Dispose();
+                    Process Service_App = new Process();
+                    Service_App.StartInfo = Service_Info;
+                    Service_App.Start();
+                    Service_App.Dispose();
                 }
             }   
  
@@ -333,22 +333,22 @@ namespace SWAP_Control
             string Path_name = "";
 
             string reg_path = "";
-            string mse_Path = "";
+            string Pro_Path = "";
             string para_app_str = "";
 
             reg_path = @"SOFTWARE\NORRANO\AppCenter\ApInfo\CloudStation_Server\HOTSPOT";
-            mse_Path = Get_Web_Port(reg_path, "Pro_name", "");
-            para_app_str = Get_Web_Port(reg_path, "Pro_Arg", "");
+            Pro_Path = Get_Reg_String(reg_path, "Pro_name", "");
+            para_app_str = Get_Reg_String(reg_path, "Pro_Arg", "");
 
 
-            if (mse_Path.Length != 0)
+            if (Pro_Path.Length != 0)
             {
-                i = mse_Path.LastIndexOf(@"\");
+                i = Pro_Path.LastIndexOf(@"\");
                 if (i != -1)
                 {
-                    Path_name = mse_Path.Substring(0, i);
+                    Path_name = Pro_Path.Substring(0, i);
                 }
-                Start_pro_Info = new ProcessStartInfo(mse_Path, para_app_str);
+                Start_pro_Info = new ProcessStartInfo(Pro_Path, para_app_str);
                 Start_pro_Info.WorkingDirectory = Path_name;
                 Start_pro_Info.UseShellExecute = false;
             }
@@ -356,23 +356,23 @@ namespace SWAP_Control
 
         }
 
-        private string Get_Web_Port(string Reg_Key_name, string Key_name, string Def_Port_value)
+        private string Get_Reg_String(string Reg_Key_name, string Key_name, string Def_value)
         {
-            String Ret_val = Def_Port_value;
+            String Ret_val = Def_value;
             try
             {
                 RegistryKey RegKey = RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, RegistryView.Registry32);
-                RegistryKey KeyAppiID = RegKey.CreateSubKey(Reg_Key_name, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                RegistryKey SubKey = RegKey.CreateSubKey(Reg_Key_name, RegistryKeyPermissionCheck.ReadWriteSubTree);
 
-                if (KeyAppiID != null)
+                if (SubKey != null)
                 {
-                    Ret_val = (string)KeyAppiID.GetValue(Key_name);
+                    Ret_val = (string)SubKey.GetValue(Key_name);
                     if (Ret_val == null)
                     {
-                        KeyAppiID.SetValue(Key_name, Def_Port_value);
-                        Ret_val = Def_Port_value;
+                        SubKey.SetValue(Key_name, Def_value);
+                        Ret_val = Def_value;
                     }
-                    KeyAppiID.Close();
+                    SubKey.Close();
                 }
             }
             catch (Exception)
@@ -383,15 +383,15 @@ namespace SWAP_Control
             return Ret_val;
         }
 
-        private void Set_Reg_int(string Reg_Key_name, string Key_name, int Def_Port_value)
+        private void Set_Reg_int(string Reg_Key_name, string Key_name, int Value)
         {
             RegistryKey RegKey = RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, RegistryView.Registry32);
-            RegistryKey KeyAppiID = RegKey.CreateSubKey(Reg_Key_name, RegistryKeyPermissionCheck.ReadWriteSubTree);
+            RegistryKey SubKey = RegKey.CreateSubKey(Reg_Key_name, RegistryKeyPermissionCheck.ReadWriteSubTree);
 
-            if (KeyAppiID != null)
+            if (SubKey != null)
             {
-                KeyAppiID.SetValue(Key_name, Def_Port_value);
-                KeyAppiID.Close();
+                SubKey.SetValue(Key_name, Value);
+                SubKey.Close();
             }
         }
 
@@ -475,9 +475,9 @@ namespace SWAP_Control
 
                 }
             }
-            catch (Exception exe)
+            catch (Exception ex)
             {
-                Alert_dlg = new Window1(exe.Message);
+                Alert_dlg = new Window1(ex.Message);
                 Alert_dlg.Owner = Window.GetWindow(this);
                 Alert_dlg.ShowDialog();
             }
